@@ -1,0 +1,140 @@
+// Stand-in for the engine (Unity): the UI components, UI events, pointer events and scene
+// management that the scripts use. Own code, written from the scripts' calls; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events {
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	public class UnityEvent {
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) {
+			listeners.Add(call);
+		}
+
+		public void Invoke() {
+			foreach (UnityAction call in listeners.ToArray()) {
+				call();
+			}
+		}
+	}
+}
+
+namespace UnityEngine.UI {
+	using UnityEngine.Events;
+
+	public class Graphic : Behaviour {
+		public Color color = Color.white;
+	}
+
+	public class Text : Graphic {
+		public string text = string.Empty;
+	}
+
+	public class Image : Graphic {
+		public Sprite sprite;
+	}
+
+	public class Button : Behaviour {
+		public UnityEvent onClick = new UnityEvent();
+	}
+
+	public class Toggle : Behaviour {
+		public bool isOn;
+	}
+
+	// The value is kept inside minValue and maxValue.
+	public class Slider : Behaviour {
+		public float minValue;
+		public float maxValue = 1;
+		float current;
+
+		public float value {
+			get { return current; }
+			set { current = System.Math.Clamp(value, minValue, maxValue); }
+		}
+	}
+
+	public class ScrollRect : Behaviour {
+		public RectTransform content;
+		public Vector2 velocity;
+	}
+
+	public class GridLayoutGroup : Behaviour {
+		public Vector2 cellSize = new Vector2(100, 100);
+		public Vector2 spacing;
+	}
+}
+
+namespace UnityEngine.EventSystems {
+	// The host calls a handler as the event system would.
+	public class PointerEventData {
+		public Vector2 position;
+	}
+
+	public interface IPointerDownHandler {
+		void OnPointerDown(PointerEventData eventData);
+	}
+
+	public interface IPointerUpHandler {
+		void OnPointerUp(PointerEventData eventData);
+	}
+
+	public interface IPointerEnterHandler {
+		void OnPointerEnter(PointerEventData eventData);
+	}
+
+	public interface IPointerExitHandler {
+		void OnPointerExit(PointerEventData eventData);
+	}
+
+	public interface IBeginDragHandler {
+		void OnBeginDrag(PointerEventData eventData);
+	}
+
+	public interface IDragHandler {
+		void OnDrag(PointerEventData eventData);
+	}
+
+	public interface IEndDragHandler {
+		void OnEndDrag(PointerEventData eventData);
+	}
+}
+
+namespace UnityEngine.SceneManagement {
+	using UnityEngine.Events;
+
+	public struct Scene {
+		public string name;
+	}
+
+	public enum LoadSceneMode {
+		Single,
+		Additive
+	}
+
+	// A load takes effect at the end of the frame; sceneLoaded tells the host, which creates the
+	// scene's objects.
+	public static class SceneManager {
+		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+		public static void LoadScene(string sceneName) {
+			Engine.pendingScene = sceneName;
+		}
+
+		public static Scene GetActiveScene() {
+			return new Scene { name = Engine.activeScene };
+		}
+
+		internal static void OnLoaded(string sceneName) {
+			if (sceneLoaded != null) {
+				sceneLoaded(new Scene { name = sceneName }, LoadSceneMode.Single);
+			}
+		}
+	}
+}
+
+namespace UnityEngine.SocialPlatforms {
+}
