@@ -52,6 +52,18 @@ public static class Host {
 		return Main.instance;
 	}
 
+	// Opens a level from the menu as the player does, with the levels before it finished; build
+	// creates the level scene's objects when the engine loads it. Runs the switch and the Starts.
+	public static void OpenLevel(int level, Action build) {
+		for (int i = 1; i < level; i++) {
+			PlayerPrefs.SetInt("level-finish-" + i, 1);
+		}
+		scenes[GlobalGameConfigure.levelsData[level]] = build;
+		StartGame();
+		GameObject.Find("LevelItem-" + level).GetComponent<LevelItem>().onItemClick();
+		Engine.Run(0.04f);
+	}
+
 	public static GameObject Child(GameObject parent, string name) {
 		GameObject go = new GameObject(name);
 		if (parent != null) {
