@@ -43,7 +43,7 @@ namespace UnityEngine {
 		}
 
 		// One frame: pending Starts, FixedUpdate, the physics step, Update, due coroutines and
-		// invokes, then pending destroys and a pending scene switch.
+		// invokes, the layout, then pending destroys and a pending scene switch.
 		public static void Frame() {
 			frame++;
 			time += frameTime;
@@ -68,6 +68,8 @@ namespace UnityEngine {
 				}
 			}
 			repeats.RemoveAll(r => r.owner.destroyed);
+			// The canvases rebuild their layout once a frame, as before the engine draws them.
+			Canvas.ForceUpdateCanvases();
 			foreach (Object o in destroyQueue.ToList()) {
 				DestroyNow(o);
 			}
