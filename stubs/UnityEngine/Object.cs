@@ -37,10 +37,6 @@ namespace UnityEngine {
 			return base.GetHashCode();
 		}
 
-		public override string ToString() {
-			return name + " (" + GetType().Name + ")";
-		}
-
 		public static T Instantiate<T>(T original) where T : Object {
 			return Instantiate(original, null);
 		}
@@ -68,9 +64,6 @@ namespace UnityEngine {
 		internal bool isAsset;
 
 		public Transform transform { get; }
-
-		public GameObject() : this("New Game Object") {
-		}
 
 		public GameObject(string name) {
 			this.name = name;

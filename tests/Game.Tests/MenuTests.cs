@@ -23,6 +23,8 @@ public class MenuTests {
 		Assert.True(Item(3).GetComponent<LevelItem>().nextLevelFlag.activeSelf);
 		Assert.False(Item(1).GetComponent<LevelItem>().nextLevelFlag.activeSelf);
 		Assert.Same(main.titleEnglish, main.titleImage.sprite);
+		Assert.True(main.removeAdsIcon.activeSelf);
+		Assert.False(main.restoreIcon.activeSelf);
 		Assert.True(Engine.quitRequested);
 	}
 

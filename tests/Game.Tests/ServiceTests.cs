@@ -85,16 +85,18 @@ public class ServiceTests {
 
 		Host.Overlay.onReplayClick();
 		Host.Overlay.showHintAds();
+		Host.Overlay.guide();
+		Assert.True(Host.Overlay.guideDialog.activeSelf);
 		LevelsManager.instance.onLevelFail(60, 1);
 		Engine.Run(2f);
-		Assert.Equal(4, MoPubAdsManager.instance.shownAds.Count);
+		Assert.Equal(5, MoPubAdsManager.instance.shownAds.Count);
 		Assert.Contains(GameAdsManager.mopudIdGameFail, MoPubAdsManager.instance.shownAds);
 
 		GlobalGameConfigure.removeAds();
 		LevelsManager.instance.onLevelFail(60, 1);
 		Host.Overlay.onReplayClick();
 		Engine.Run(2.5f);
-		Assert.Equal(4, MoPubAdsManager.instance.shownAds.Count);
+		Assert.Equal(5, MoPubAdsManager.instance.shownAds.Count);
 	}
 
 	[Fact]
