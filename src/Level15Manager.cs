@@ -164,7 +164,7 @@ public class Level15Manager : MonoBehaviour
         // The right text starts two places past locate, skipping the two digits shown as the
         // current value.
         int rightStart = locate+1 < piString.Length? (locate+2) : piString.Length;
-        int rightLength = locate + 9 < piString.Length? 8 : piString.Length - locate;
+        int rightLength = locate + 9 < piString.Length? 8 : piString.Length - locate - 2;
         // Left text is up to eight digits ending just before locate; near the start it shrinks,
         // e.g. locate 5 gives start 0, length 5.
         int leftStart = locate - 8 > 0? (locate - 8) : 0;

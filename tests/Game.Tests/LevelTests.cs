@@ -254,6 +254,20 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void Level15WindowShowsTheLastDigitsOfPi() {
+		if (Host.Fresh(this)) return;
+		Level15Manager m = null;
+		Host.OpenLevel(7, () => {
+			m = Level15();
+			m.locate = m.piString.Length - 10;
+		});
+		m.rightButton.onClick.Invoke();
+		Engine.Run(0.3f);
+		Assert.Equal(m.piString.Substring(m.locate + 2), m.rightText.text);
+		Assert.Equal(m.piString.Substring(m.locate, 2), m.currentValueText.text);
+	}
+
+	[Fact]
 	public void AccelerationParksTheVolumeOnTheTarget() {
 		if (Host.Fresh(this)) return;
 		GlobalGameConfigure.setSystemLanguage(SystemLanguage.English);
