@@ -54,12 +54,10 @@ namespace UnityEngine {
 		public float gravityScale = 1;
 	}
 
-	public class Collider2D : Behaviour {
+	public abstract class Collider2D : Behaviour {
 		public bool isTrigger;
 
-		public virtual Bounds bounds {
-			get { return new Bounds(transform.position, new Vector3(1, 1, 0)); }
-		}
+		public abstract Bounds bounds { get; }
 	}
 
 	public class BoxCollider2D : Collider2D {
