@@ -131,10 +131,20 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void AwakeAll(GameObject go) {
-			if (go.activeInHierarchy) {
+		// Wakes the components of an object and its children that are active.
+		internal static void AwakeAll(GameObject root) {
+			foreach (GameObject go in Tree(root).Where(g => g.activeInHierarchy).ToList()) {
 				foreach (Component c in go.components.ToList()) {
 					Awake(c);
+				}
+			}
+		}
+
+		// The fields of a component's own classes, below the engine's Component.
+		internal static IEnumerable<FieldInfo> Fields(Type type) {
+			for (Type t = type; t != typeof(Component); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					yield return f;
 				}
 			}
 		}
@@ -219,17 +229,12 @@ namespace UnityEngine {
 				g.isAsset = reading;
 			}
 			foreach ((Component from, Component to) in pairs) {
-				for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if (t == typeof(Transform) && !f.IsPublic) {
-							continue;
-						}
-						object value = f.GetValue(from);
-						if (value is Object o && copies.ContainsKey(o)) {
-							value = copies[o];
-						}
-						f.SetValue(to, value);
+				foreach (FieldInfo f in Fields(from.GetType()).Where(f => f.DeclaringType != typeof(Transform) || f.IsPublic)) {
+					object value = f.GetValue(from);
+					if (value is Object o && copies.ContainsKey(o)) {
+						value = copies[o];
 					}
+					f.SetValue(to, value);
 				}
 			}
 			copy.transform.parentTransform = null;
@@ -239,9 +244,7 @@ namespace UnityEngine {
 			if (parent != null) {
 				copy.transform.SetParent(parent, false);
 			}
-			foreach (GameObject g in Tree(copy)) {
-				AwakeAll(g);
-			}
+			AwakeAll(copy);
 			return (T)(original is GameObject ? (Object)copy : copies[original]);
 		}
 

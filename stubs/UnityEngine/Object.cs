@@ -89,11 +89,7 @@ namespace UnityEngine {
 		// Activation wakes the components that could not wake while the object was inactive.
 		public void SetActive(bool value) {
 			active = value;
-			if (activeInHierarchy) {
-				foreach (GameObject go in Engine.Tree(this)) {
-					Engine.AwakeAll(go);
-				}
-			}
+			Engine.AwakeAll(this);
 		}
 
 		public T AddComponent<T>() where T : Component, new() {
@@ -136,12 +132,6 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName, object value) {
 			Engine.Send(this, methodName, true, value);
-		}
-
-		public void BroadcastMessage(string methodName) {
-			foreach (GameObject go in Engine.Tree(this).ToList()) {
-				Engine.Send(go, methodName, false, null);
-			}
 		}
 
 		public void BroadcastMessage(string methodName, object parameter) {

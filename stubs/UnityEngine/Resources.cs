@@ -65,17 +65,15 @@ namespace UnityEngine {
 			}
 			Engine.readingAsset = reading;
 			foreach (Component c in objects.SelectMany(o => o.components)) {
-				for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType) {
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						GameObject named = objects.FirstOrDefault(o => o.name == f.Name);
-						if (named == null || f.GetValue(c) != null) {
-							continue;
-						}
-						if (f.FieldType == typeof(GameObject)) {
-							f.SetValue(c, named);
-						} else if (typeof(Component).IsAssignableFrom(f.FieldType)) {
-							f.SetValue(c, named.components.FirstOrDefault(f.FieldType.IsInstanceOfType));
-						}
+				foreach (FieldInfo f in Engine.Fields(c.GetType())) {
+					GameObject named = objects.FirstOrDefault(o => o.name == f.Name);
+					if (named == null || f.GetValue(c) != null) {
+						continue;
+					}
+					if (f.FieldType == typeof(GameObject)) {
+						f.SetValue(c, named);
+					} else if (typeof(Component).IsAssignableFrom(f.FieldType)) {
+						f.SetValue(c, named.components.FirstOrDefault(f.FieldType.IsInstanceOfType));
 					}
 				}
 				Engine.Call(c, "Reset", false, null);
