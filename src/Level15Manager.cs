@@ -148,8 +148,8 @@ public class Level15Manager : MonoBehaviour
     {
        for (int i = 0; i < inputValue; i++)
         {
-            // At the right end this only adds a pause and does not stop; locate still increments.
-            if (locate >= piString.Length - 1) { yield return new WaitForSeconds(0.04f); }
+            // The window stops at the last two digits of π.
+            if (locate >= piString.Length - 2) { break; }
             locate++;
             getTargetText();
             yield return new WaitForSeconds(0.04f);

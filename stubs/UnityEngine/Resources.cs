@@ -1,12 +1,14 @@
 // Stand-in for the engine (Unity): Resources.Load over the files under Resources/ beside the
 // program. A prefab is a plain text file <path>.prefab, one object a line, two spaces of indent a
-// level, "name: Type, Type" for its components (full names where they have a namespace) and a
-// trailing " -" for an object that starts inactive. It is built as an asset outside the scene;
+// level, "name: Type, Type" for its components (full names where they have a namespace), each
+// type followed by the number fields that the prefab holds ("Type field=value"), and a trailing
+// " -" for an object that starts inactive. It is built as an asset outside the scene;
 // each still-empty field that refers to an object or component is filled with the object of the
 // same name in that prefab. As the editor does when a component is added, each component's Reset
 // runs once. A clip or sprite loads when a file of that name is there.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -54,9 +56,14 @@ namespace UnityEngine {
 					go.transform.SetParent(levels[depth - 1].transform, false);
 				}
 				if (parts.Length > 1) {
-					foreach (string typeName in parts[1].Split(',')) {
-						Type type = typeof(Object).Assembly.GetType(typeName.Trim(), true);
-						go.Attach((Component)Activator.CreateInstance(type));
+					foreach (string component in parts[1].Split(',')) {
+						string[] words = component.Trim().Split(' ');
+						Type type = typeof(Object).Assembly.GetType(words[0], true);
+						Component c = (Component)Activator.CreateInstance(type);
+						foreach (string[] value in words.Skip(1).Select(w => w.Split('='))) {
+							type.GetField(value[0]).SetValue(c, float.Parse(value[1], CultureInfo.InvariantCulture));
+						}
+						go.Attach(c);
 					}
 				}
 				levels.RemoveRange(depth, levels.Count - depth);

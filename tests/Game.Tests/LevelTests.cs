@@ -265,6 +265,14 @@ public class LevelTests {
 		Engine.Run(0.3f);
 		Assert.Equal(m.piString.Substring(m.locate + 2), m.rightText.text);
 		Assert.Equal(m.piString.Substring(m.locate, 2), m.currentValueText.text);
+
+		for (int i = 0; i < 10; i++) {
+			m.rightButton.onClick.Invoke();
+			Engine.Run(0.3f);
+		}
+		Assert.Equal(m.piString.Length - 2, m.locate);
+		Assert.Equal(m.piString.Substring(m.locate), m.currentValueText.text);
+		Assert.Equal(string.Empty, m.rightText.text);
 	}
 
 	[Fact]

@@ -28,10 +28,6 @@ public class PhysicsLevelTests {
 		return ground;
 	}
 
-	static void BallFalls(float gravityScale) {
-		((GameObject)Resources.Load("horizontal_parabola/_Prefabs/Ball")).GetComponent<Rigidbody2D>().gravityScale = gravityScale;
-	}
-
 	static float Y(Component c) {
 		return c.transform.position.y;
 	}
@@ -50,11 +46,11 @@ public class PhysicsLevelTests {
 		Ground(panel, 0, -100, 4000).AddComponent<UIParabolaGround>();
 	}
 
-	// Holds the speaker button for 0.2 s; answers where the ball landed.
+	// Holds the speaker button for 0.5 s; answers where the ball landed.
 	float Throw() {
 		UIButtonCallback button = parabola.button.GetComponent<UIButtonCallback>();
 		button.OnPointerDown(new PointerEventData());
-		Engine.Run(0.2f);
+		Engine.Run(0.5f);
 		button.OnPointerUp(new PointerEventData());
 		Engine.Run(2.5f);
 		return GameObject.Find("Ball(Clone)").transform.localPosition.x;
@@ -63,7 +59,6 @@ public class PhysicsLevelTests {
 	[Fact]
 	public void ParabolaScoresTheLandingSpotAndFinishesOnTheTarget() {
 		if (Host.Fresh(this)) return;
-		BallFalls(100);
 		Random.InitState(1);
 		Host.OpenLevel(2, BuildParabola);
 		int target = int.Parse(parabola.TargetScoreText.text);
@@ -147,7 +142,6 @@ public class PhysicsLevelTests {
 	[Fact]
 	public void CastTargetScoresTheZoneAndFinishesWithinTwoOfTheTarget() {
 		if (Host.Fresh(this)) return;
-		BallFalls(100);
 		Random.InitState(1);
 		Host.OpenLevel(11, BuildCast);
 		int target = int.Parse(cast.TargetScoreText.text);
@@ -227,7 +221,6 @@ public class PhysicsLevelTests {
 	[Fact]
 	public void FallingCubesAreCaughtForScoreFailBelowZeroAndStopOnTheTarget() {
 		if (Host.Fresh(this)) return;
-		((GameObject)Resources.Load("falling_cube/_Prefabs/FallingCube")).GetComponent<Rigidbody2D>().gravityScale = 0;
 		Random.InitState(1);
 		Host.OpenLevel(14, BuildFallingCube);
 		// Wants a plus, then a reset, then a minus at 0.
