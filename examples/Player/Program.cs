@@ -51,8 +51,10 @@ public static class MainScene {
 		GridLayoutGroup grid = main.levelItemContainer.AddComponent<GridLayoutGroup>();
 		grid.cellSize = new Vector2(200, 200);
 		grid.spacing = new Vector2(20, 0);
-		scrollView.AddComponent<ScrollRect>().content = (RectTransform)main.levelItemContainer.transform;
+		ScrollRect scrollRect = scrollView.AddComponent<ScrollRect>();
+		scrollRect.content = (RectTransform)main.levelItemContainer.transform;
 		main.scrollview = scrollView.AddComponent<OnCenterScrollView>();
+		scrollRect.onValueChanged.AddListener(main.scrollview.onOnCenterScrollViewScroll);
 
 		main.volumeIcon = Child(canvas, "Volume");
 		Child(main.volumeIcon, "On");

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 namespace UnityEngine.Events {
 	public delegate void UnityAction();
 
+	public delegate void UnityAction<T0>(T0 arg0);
+
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	public class UnityEvent {
@@ -20,10 +22,25 @@ namespace UnityEngine.Events {
 			}
 		}
 	}
+
+	public class UnityEvent<T0> {
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) {
+			listeners.Add(call);
+		}
+
+		public void Invoke(T0 arg0) {
+			foreach (UnityAction<T0> call in listeners.ToArray()) {
+				call(arg0);
+			}
+		}
+	}
 }
 
 namespace UnityEngine.UI {
 	using UnityEngine.Events;
+	using UnityEngine.EventSystems;
 
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
@@ -57,9 +74,41 @@ namespace UnityEngine.UI {
 		}
 	}
 
-	public class ScrollRect : Behaviour {
+	// A drag that the host delivers moves the content; after the release the content goes on at
+	// the release speed, which slows down each frame until it stops. Every move of the content
+	// raises onValueChanged with its position.
+	public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
+		const float decelerationRate = 0.135f;
 		public RectTransform content;
 		public Vector2 velocity;
+		public UnityEvent<Vector2> onValueChanged = new UnityEvent<Vector2>();
+		bool dragging;
+		Vector2 shown;
+
+		public void OnBeginDrag(PointerEventData eventData) {
+			dragging = true;
+		}
+
+		public void OnDrag(PointerEventData eventData) {
+			content.anchoredPosition += eventData.delta;
+		}
+
+		public void OnEndDrag(PointerEventData eventData) {
+			dragging = false;
+		}
+
+		void Update() {
+			if (dragging) {
+				velocity = (content.anchoredPosition - shown) * (1 / Time.deltaTime);
+			} else {
+				velocity = Vector2.Distance(Vector2.zero, velocity) < 1 ? Vector2.zero : velocity * (float)System.Math.Pow(decelerationRate, Time.deltaTime);
+				content.anchoredPosition += velocity * Time.deltaTime;
+			}
+			if (Vector2.Distance(shown, content.anchoredPosition) > 0) {
+				shown = content.anchoredPosition;
+				onValueChanged.Invoke(shown);
+			}
+		}
 	}
 
 	public class GridLayoutGroup : Behaviour {
@@ -72,6 +121,7 @@ namespace UnityEngine.EventSystems {
 	// The host calls a handler as the event system would.
 	public class PointerEventData {
 		public Vector2 position;
+		public Vector2 delta;
 	}
 
 	public interface IPointerDownHandler {

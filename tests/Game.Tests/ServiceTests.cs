@@ -129,26 +129,43 @@ public class ServiceTests {
 		Assert.False(Host.Overlay.gameUpdateDialog.activeSelf);
 	}
 
+	// Drags the list as the event system does, to every drag handler of the scroll view: moves
+	// the pointer by dx each frame for that many frames, then lets go.
+	static void Drag(Main main, float dx, int frames) {
+		ScrollRect scroll = main.scrollview.GetComponent<ScrollRect>();
+		PointerEventData drag = new PointerEventData { delta = new Vector2(dx, 0) };
+		scroll.OnBeginDrag(drag);
+		main.scrollview.OnBeginDrag(drag);
+		for (int i = 0; i < frames; i++) {
+			scroll.OnDrag(drag);
+			Engine.Frame();
+		}
+		scroll.OnEndDrag(drag);
+		main.scrollview.OnEndDrag(drag);
+	}
+
 	[Fact]
-	public void TheListCentresTheNearestItemAfterASlowDrag() {
+	public void TheListCentresTheNearestItemAfterASlowDragOrAFling() {
 		if (Host.Fresh(this)) return;
 		Main main = Host.StartGame();
 		Engine.Frame();
 		RectTransform content = (RectTransform)main.levelItemContainer.transform;
 		Transform view = main.scrollview.transform;
-		PointerEventData drag = new PointerEventData();
-		main.scrollview.OnBeginDrag(drag);
-		content.anchoredPosition = new Vector2(-500, 0);
-		main.scrollview.OnEndDrag(drag);
+		Drag(main, -5, 100);
 		Engine.Run(1.2f);
-		main.scrollview.OnBeginDrag(drag);
-		Engine.Run(1f);
-		Assert.NotEqual(-440f, content.anchoredPosition.x);
-
-		main.scrollview.OnEndDrag(drag);
+		Drag(main, 0, 50);
+		Assert.NotEqual(-660f, content.anchoredPosition.x);
 		Engine.Run(1.6f);
-		Assert.Equal(-440f, content.anchoredPosition.x, 0.01f);
-		Assert.Equal(0f, view.InverseTransformPoint(content.GetChild(2).position).x, 0.01f);
+		Assert.Equal(-660f, content.anchoredPosition.x, 0.01f);
+		Assert.Equal(0f, view.InverseTransformPoint(content.GetChild(3).position).x, 0.01f);
+		Assert.Null(main.scrollview.GetComponent<iTween>());
+
+		Drag(main, -18, 5);
+		Engine.Run(0.9f);
+		Assert.Equal(0f, main.scrollview.GetComponent<ScrollRect>().velocity.x);
+		Engine.Run(1f);
+		Assert.Equal(-1100f, content.anchoredPosition.x, 0.01f);
+		Assert.Equal(0f, view.InverseTransformPoint(content.GetChild(5).position).x, 0.01f);
 		Assert.Null(main.scrollview.GetComponent<iTween>());
 	}
 
