@@ -193,10 +193,6 @@ namespace UnityEngine {
 		public static void SetString(string key, string value) {
 			values[key] = value;
 		}
-
-		public static void DeleteAll() {
-			values.Clear();
-		}
 	}
 
 	public enum SystemLanguage {

@@ -162,10 +162,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() {
 			return go.GetComponent<T>();
 		}
-
-		public T GetComponentInChildren<T>() {
-			return go.GetComponentInChildren<T>();
-		}
 	}
 
 	public class Behaviour : Component {

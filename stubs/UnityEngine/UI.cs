@@ -161,8 +161,7 @@ namespace UnityEngine.SceneManagement {
 	}
 
 	public enum LoadSceneMode {
-		Single,
-		Additive
+		Single
 	}
 
 	// A load takes effect at the end of the frame; sceneLoaded tells the host, which creates the

@@ -8,11 +8,11 @@ using Xunit;
 public class LevelTests {
 	const string dicePrefab = "Dice: UnityEngine.Canvas, UnityEngine.CanvasRenderer, Dice\n  Face: UnityEngine.SpriteRenderer\n  Hold: UnityEngine.UI.Toggle\n";
 
-	static Text T(string name) {
+	static Text AddText(string name) {
 		return Host.Add<Text>(null, name);
 	}
 
-	static Slider S(GameObject parent, float max) {
+	static Slider AddSlider(GameObject parent, float max) {
 		Slider s = Host.Add<Slider>(parent, "Slider");
 		s.maxValue = max;
 		return s;
@@ -52,9 +52,9 @@ public class LevelTests {
 		RandomPlusMinus.GameController c = null;
 		Host.OpenLevel(1, () => {
 			c = Host.Add<RandomPlusMinus.GameController>(null, "GameController");
-			c.targetVolumeText = T("Target");
-			c.volumeText = T("Volume");
-			c.volumeSlider = S(null, 100);
+			c.targetVolumeText = AddText("Target");
+			c.volumeText = AddText("Volume");
+			c.volumeSlider = AddSlider(null, 100);
 			c.randomChance = 70;
 			c.winDialog = Host.Child(null, "WinDialog");
 			c.winDialog.SetActive(false);
@@ -79,9 +79,9 @@ public class LevelTests {
 
 	static Level14.Level14Manager Level14() {
 		Level14.Level14Manager m = Host.Add<Level14.Level14Manager>(null, "Level14Manager");
-		m.changeText = T("Change");
-		m.currentValueText = T("Value");
-		m.timerText = T("Timer");
+		m.changeText = AddText("Change");
+		m.currentValueText = AddText("Value");
+		m.timerText = AddText("Timer");
 		return m;
 	}
 
@@ -124,8 +124,8 @@ public class LevelTests {
 		BinarySwitcherGame.BinaryGameController c = null;
 		Host.OpenLevel(4, () => {
 			c = Host.Add<BinarySwitcherGame.BinaryGameController>(null, "BinaryGameController");
-			c.ScoreText = T("Score");
-			c.TargetScoreText = T("Target");
+			c.ScoreText = AddText("Score");
+			c.TargetScoreText = AddText("Target");
 			for (int i = 0; i < 8; i++) {
 				BinarySwitcherGame.UIBinarySwitcher s = c.switcherArray[i] = Host.Add<BinarySwitcherGame.UIBinarySwitcher>(null, "Switcher" + i);
 				s.OnButton = Host.Child(s.gameObject, "OnButton");
@@ -156,8 +156,8 @@ public class LevelTests {
 		BoxPaintGame.UIDangerBorder border = null;
 		Host.OpenLevel(5, () => {
 			c = Host.Add<BoxPaintGame.BoxPaintGameController>(Host.Child(null, "Panel"), "GameController");
-			c.ScoreText = T("Score");
-			c.TargetScoreText = T("Target");
+			c.ScoreText = AddText("Score");
+			c.TargetScoreText = AddText("Target");
 			border = Host.Add<BoxPaintGame.UIDangerBorder>(null, "DangerBorder");
 		});
 		BoxPaintGame.UIPaintCube[] cubes = Children<BoxPaintGame.UIPaintCube>(c.transform.parent.gameObject);
@@ -188,8 +188,8 @@ public class LevelTests {
 		Host.OpenLevel(6, () => {
 			m = Host.Add<Level3Manager>(null, "Level3Manager");
 			m.screenButton = Host.Add<Button>(null, "Screen");
-			m.targetText = T("Target");
-			m.myValueText = T("Value");
+			m.targetText = AddText("Target");
+			m.myValueText = AddText("Value");
 		});
 		m.screenButton.onClick.Invoke();
 		Engine.Frame();
@@ -206,11 +206,11 @@ public class LevelTests {
 
 	static Level15Manager Level15() {
 		Level15Manager m = Host.Add<Level15Manager>(null, "Level15Manager");
-		m.leftText = T("Left");
-		m.rightText = T("Right");
-		m.currentValueText = T("Current");
-		m.targetValueText = T("Target");
-		m.timerText = T("Timer");
+		m.leftText = AddText("Left");
+		m.rightText = AddText("Right");
+		m.currentValueText = AddText("Current");
+		m.targetValueText = AddText("Target");
+		m.timerText = AddText("Timer");
 		m.leftButton = Host.Add<Button>(null, "LeftButton");
 		m.rightButton = Host.Add<Button>(null, "RightButton");
 		return m;
@@ -282,15 +282,15 @@ public class LevelTests {
 		AccelerationVolumeGame.AccelerationVolumeGameController c = null;
 		Host.OpenLevel(8, () => {
 			c = Host.Add<AccelerationVolumeGame.AccelerationVolumeGameController>(null, "GameController");
-			c.accelerationSlider = S(null, 2);
+			c.accelerationSlider = AddSlider(null, 2);
 			c.accelerationSlider.value = 1;
-			c.speedSlider = S(null, 4);
-			c.volumeSlider = S(null, 100);
-			c.TargetScoreText = T("Target");
-			c.ScoreText = T("Score");
-			c.AccelerationText = T("Boost");
-			c.SpeedText = T("Speed");
-			c.volumeText = T("Volume");
+			c.speedSlider = AddSlider(null, 4);
+			c.volumeSlider = AddSlider(null, 100);
+			c.TargetScoreText = AddText("Target");
+			c.ScoreText = AddText("Score");
+			c.AccelerationText = AddText("Boost");
+			c.SpeedText = AddText("Speed");
+			c.volumeText = AddText("Volume");
 		});
 		Assert.Equal(new[] { "Boost", "Speed", "Volume" }, new[] { c.AccelerationText.text, c.SpeedText.text, c.volumeText.text });
 		c.accelerationSlider.value = 1.3f;
@@ -312,10 +312,10 @@ public class LevelTests {
 		Level5.Level5Manager m = null;
 		Host.OpenLevel(10, () => {
 			m = Host.Add<Level5.Level5Manager>(null, "Level5Manager");
-			m.timerText = T("Timer");
-			m.targetText = T("Target");
-			m.currentText = T("Current");
-			m.changeStringText = T("Change");
+			m.timerText = AddText("Timer");
+			m.targetText = AddText("Target");
+			m.currentText = AddText("Current");
+			m.changeStringText = AddText("Change");
 			m.resetButton = Host.Add<Button>(null, "Reset");
 		});
 		m.onButtonClick(4);
@@ -337,7 +337,7 @@ public class LevelTests {
 		for (int i = 0; i < 100 && (int)d.currNum != face; i++) {
 			Engine.Frame();
 		}
-		Assert.Same(d.pics[face], d.GetComponentInChildren<SpriteRenderer>().sprite);
+		Assert.Same(d.pics[face], d.gameObject.GetComponentInChildren<SpriteRenderer>().sprite);
 		d.HoldButtonPressed();
 	}
 
@@ -351,8 +351,8 @@ public class LevelTests {
 			r = Host.Add<RollDice>(canvas, "RollDice");
 			r.mainCanvas = canvas.AddComponent<Canvas>();
 			r.startButton = Host.Add<Button>(canvas, "Start");
-			r.currNumText = T("Current");
-			r.targetNumText = T("Target");
+			r.currNumText = AddText("Current");
+			r.targetNumText = AddText("Target");
 			r.dicesRow = 1;
 			r.dicesCol = 3;
 			r.targetNum = 7;
@@ -381,7 +381,7 @@ public class LevelTests {
 		dice = Children<Dice>(r.mainCanvas.gameObject);
 		Hold(dice[2], 6);
 		Hold(dice[0], 1);
-		Assert.True(dice[0].GetComponentInChildren<Toggle>().isOn);
+		Assert.True(dice[0].gameObject.GetComponentInChildren<Toggle>().isOn);
 		Engine.Frame();
 		Assert.Equal("7", r.currNumText.text);
 		Won(12);
@@ -402,14 +402,14 @@ public class LevelTests {
 		Host.OpenLevel(13, () => {
 			m = Host.Add<Level17.Level17Manager>(null, "Level17Manager");
 			m.clickButton = Host.Add<Button>(null, "Click");
-			m.targetText = T("Target");
-			m.showText = T("Show");
-			m.baiText = T("Hundreds");
-			m.shiText = T("Tens");
-			m.geText = T("Ones");
+			m.targetText = AddText("Target");
+			m.showText = AddText("Show");
+			m.baiText = AddText("Hundreds");
+			m.shiText = AddText("Tens");
+			m.geText = AddText("Ones");
 			for (int i = 0; i < 3; i++) {
 				Level17.LineManager line = Host.Add<Level17.LineManager>(null, "Line" + i);
-				line.mySlider = S(line.gameObject, 10);
+				line.mySlider = AddSlider(line.gameObject, 10);
 				m.myCuteLineList.Add(line);
 			}
 		});

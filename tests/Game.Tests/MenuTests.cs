@@ -48,9 +48,17 @@ public class MenuTests {
 		Assert.NotNull(GameObject.Find("GameUI"));
 
 		Host.Overlay.guideDialog.SetActive(false);
+		PlayerPrefs.SetInt("level-finish-1", 1);
+		PlayerPrefs.SetInt("level-finish-2", 1);
 		Host.Overlay.onBackClick();
 		Engine.Run(0.04f);
 		Item(1).GetComponent<LevelItem>().onItemClick();
 		Assert.False(Host.Overlay.guideDialog.activeSelf);
+		Assert.False(Host.Overlay.skipBtn.activeSelf);
+		Assert.False(Host.Overlay.adTextInGuide.activeSelf);
+
+		Item(3).GetComponent<LevelItem>().onItemClick();
+		Assert.True(Host.Overlay.skipBtn.activeSelf);
+		Assert.True(Host.Overlay.adTextInGuide.activeSelf);
 	}
 }
