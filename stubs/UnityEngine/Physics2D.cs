@@ -12,10 +12,9 @@ namespace UnityEngine {
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		internal static void Step(float dt) {
-			List<Collider2D> colliders = Engine.SceneObjects().Where(go => go.activeInHierarchy)
-				.SelectMany(go => go.components.OfType<Collider2D>()).ToList();
-			List<Rigidbody2D> bodies = Engine.SceneObjects().Where(go => go.activeInHierarchy)
-				.SelectMany(go => go.components.OfType<Rigidbody2D>()).Where(b => b.simulated).ToList();
+			List<GameObject> active = Engine.SceneObjects().Where(go => go.activeInHierarchy).ToList();
+			List<Collider2D> colliders = active.SelectMany(go => go.components.OfType<Collider2D>()).ToList();
+			List<Rigidbody2D> bodies = active.SelectMany(go => go.components.OfType<Rigidbody2D>()).Where(b => b.simulated).ToList();
 			foreach (Rigidbody2D body in bodies) {
 				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
