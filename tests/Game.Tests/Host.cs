@@ -64,6 +64,11 @@ public static class Host {
 		Engine.Run(0.04f);
 	}
 
+	// Whether the game counts the level as finished.
+	public static bool Finished(int level) {
+		return LevelsManager.instance.isLevelFinish(level);
+	}
+
 	public static GameObject Child(GameObject parent, string name) {
 		GameObject go = new GameObject(name);
 		if (parent != null) {

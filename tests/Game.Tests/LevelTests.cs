@@ -22,14 +22,18 @@ public class LevelTests {
 		return Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).GetComponent<T>()).Where(c => c != null).ToArray();
 	}
 
-	static bool Finished(int level) {
-		return PlayerPrefs.GetInt("level-finish-" + level) == 1;
-	}
-
 	static void Won(int level) {
-		Assert.True(Finished(level));
+		Assert.True(Host.Finished(level));
 		Engine.Run(0.6f);
 		Assert.True(Host.Overlay.gameFinishDialog.activeSelf);
+	}
+
+	// After the win the timer stands still, and running out of time fails nothing.
+	static void TimerStopped(Text timerText) {
+		string timer = timerText.text;
+		Engine.Run(10);
+		Assert.Equal(timer, timerText.text);
+		Assert.False(Host.Overlay.gameFailDialog.activeSelf);
 	}
 
 	static void Failed(int level, string target, string yours) {
@@ -37,7 +41,7 @@ public class LevelTests {
 		Assert.True(Host.Overlay.gameFailDialog.activeSelf);
 		Assert.Equal(target, Host.Overlay.targetVolumeTextInGameFail.text);
 		Assert.Equal(yours, Host.Overlay.yoursVolumeTextInGameFail.text);
-		Assert.False(Finished(level));
+		Assert.False(Host.Finished(level));
 	}
 
 	static void Replay() {
@@ -61,7 +65,7 @@ public class LevelTests {
 		});
 		string target = c.targetVolumeText.text;
 		Assert.Equal("0", c.volumeText.text);
-		for (int i = 0; i < 1000 && !Finished(1); i++) {
+		for (int i = 0; i < 1000 && !Host.Finished(1); i++) {
 			if ((int.Parse(target) - int.Parse(c.volumeText.text)) % 3 == 0) c.onPlusMinus1(); else c.onPlusMinusN();
 			Assert.InRange(int.Parse(c.volumeText.text), 0, 100);
 			Engine.Frame();
@@ -96,10 +100,7 @@ public class LevelTests {
 		Assert.Equal("Pi=3.1415926535897932384626", m.changeText.text);
 		Assert.Equal("100", m.currentValueText.text);
 		Won(3);
-		string timer = m.timerText.text;
-		Engine.Run(10);
-		Assert.Equal(timer, m.timerText.text);
-		Assert.False(Host.Overlay.gameFailDialog.activeSelf);
+		TimerStopped(m.timerText);
 	}
 
 	[Fact]
@@ -174,7 +175,7 @@ public class LevelTests {
 
 		Replay();
 		cubes = Children<BoxPaintGame.UIPaintCube>(c.transform.parent.gameObject);
-		for (int i = 0; i < 400 && !Finished(5); i++) {
+		for (int i = 0; i < 400 && !Host.Finished(5); i++) {
 			cubes[i].OnPointerEnter(new PointerEventData());
 		}
 		Assert.Equal(c.TargetScoreText.text, c.ScoreText.text);
@@ -195,7 +196,7 @@ public class LevelTests {
 		Engine.Frame();
 		m.screenButton.onClick.Invoke();
 		Assert.Equal("316", m.myValueText.text);
-		Assert.False(Finished(6));
+		Assert.False(Host.Finished(6));
 		int frames = (int)System.Math.Round(3000.0 / int.Parse(m.targetText.text));
 		m.screenButton.onClick.Invoke();
 		Engine.Run(frames * Engine.frameTime);
@@ -235,10 +236,7 @@ public class LevelTests {
 		Assert.Equal(target, m.currentValueText.text);
 		Engine.Run(0.5f);
 		Won(7);
-		string timer = m.timerText.text;
-		Engine.Run(10);
-		Assert.Equal(timer, m.timerText.text);
-		Assert.False(Host.Overlay.gameFailDialog.activeSelf);
+		TimerStopped(m.timerText);
 	}
 
 	[Fact]
@@ -297,7 +295,7 @@ public class LevelTests {
 		c.AccelerationChange();
 		c.accelerationSlider.value = 1;
 		c.AccelerationChange();
-		for (int i = 0; i < 400 && !Finished(8); i++) {
+		for (int i = 0; i < 400 && !Host.Finished(8); i++) {
 			Engine.Frame();
 		}
 		Assert.Equal(c.TargetScoreText.text, c.ScoreText.text);
@@ -323,7 +321,7 @@ public class LevelTests {
 		Assert.Equal("__42", m.changeStringText.text);
 		m.resetButton.onClick.Invoke();
 		Assert.Equal("____", m.changeStringText.text);
-		for (int n = 1; n < 100 && !Finished(10); n++) {
+		for (int n = 1; n < 100 && !Host.Finished(10); n++) {
 			m.resetButton.onClick.Invoke();
 			foreach (char d in n.ToString()) {
 				m.onButtonClick(d - '0');

@@ -32,10 +32,6 @@ public class PhysicsLevelTests {
 		return c.transform.position.y;
 	}
 
-	static bool Saved(int level) {
-		return PlayerPrefs.GetInt("level-finish-" + level) == 1;
-	}
-
 	void BuildParabola() {
 		GameObject panel = Panel();
 		parabola = Host.Add<HorizontalParabolaGameController>(panel, "GameController");
@@ -65,13 +61,13 @@ public class PhysicsLevelTests {
 
 		float x = Throw();
 		Assert.Equal(((int)((x + 140) / 3.8f)).ToString(), parabola.ScoreText.text);
-		Assert.False(Saved(2));
+		Assert.False(Host.Finished(2));
 
 		parabola.button.transform.localPosition += new Vector3(-140 + 3.8f * target - x, 0, 0);
 		Throw();
 		Assert.Equal(target.ToString(), parabola.ScoreText.text);
 		Assert.True(Host.Overlay.gameFinishDialog.activeSelf);
-		Assert.True(Saved(2));
+		Assert.True(Host.Finished(2));
 	}
 
 	void BuildRuler() {
@@ -113,7 +109,7 @@ public class PhysicsLevelTests {
 		Assert.Equal(target.ToString(), ruler.currentVoiceText.text);
 		Engine.Run(0.5f);
 		Assert.True(Host.Overlay.gameFinishDialog.activeSelf);
-		Assert.True(Saved(9));
+		Assert.True(Host.Finished(9));
 
 		Level16Manager played = ruler;
 		ruler.controllerBtn.onClick.Invoke();
@@ -147,7 +143,7 @@ public class PhysicsLevelTests {
 		int target = int.Parse(cast.TargetScoreText.text);
 		cast.angleSlider.value = 45;
 		float slow = 0, fast = 1000;
-		for (int throws = 0; !Saved(11); throws++) {
+		for (int throws = 0; !Host.Finished(11); throws++) {
 			Assert.InRange(throws, 0, 15);
 			cast.speedSlider.value = (slow + fast) / 2;
 			cast.LaunchClick();
@@ -237,7 +233,7 @@ public class PhysicsLevelTests {
 		float fastest = Play(c => Next(c) < 0 ? 999 : Next(c) > target ? Next(c) - target : 4 * ((target - Next(c) + 2) / 3) - (target - Next(c)));
 		Assert.True(fastest > 150);
 		Assert.Equal(target.ToString(), cubes.ScoreText.text);
-		Assert.True(Saved(14));
+		Assert.True(Host.Finished(14));
 		string still = string.Join(" ", Falling().Select(c => c.transform.position));
 		Engine.Run(1);
 		Assert.NotEmpty(Falling());
