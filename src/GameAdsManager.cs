@@ -126,10 +126,10 @@ public class GameAdsManager : MonoBehaviour {
 	public IEnumerator showIAdAfterWhile(string mopubId){
 		yield return new WaitForSeconds (2f);
 		if (MoPubAdsManager.instance.isInterstitialValid (mopubId)) {
-			// Music is muted during the ad and resumed only if it was on before. Note that
-			// stopMusic also saves the "off" setting until the resume runs.
+			// Music is muted during the ad and resumed only if it was on before. Only the player is
+			// muted, so the saved setting stays on if the ad never finishes.
 			if (GlobalBgMusic.instance.isMusicOn ()) {
-				GlobalBgMusic.instance.stopMusic ();
+				GlobalBgMusic.instance.bgPlayer.volume = 0;
 				MoPubAdsManager.instance.onAdsFinish = GlobalBgMusic.instance.resumeMusic;
 				MoPubAdsManager.instance.interstitialAds (mopubId);
 			} else {

@@ -57,8 +57,8 @@ public class GlobalGameConfigure : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A saved choice wins. Otherwise Chinese is used only when the device language is Chinese, and
-	/// everything else falls back to English.
+	/// A saved choice wins. Otherwise Chinese is used only when the device language is Chinese,
+	/// simplified or traditional, and everything else falls back to English.
 	/// </summary>
 	public static SystemLanguage getSystemLanguage(){
 		string language = PlayerPrefs.GetString ("language", string.Empty);
@@ -66,7 +66,7 @@ public class GlobalGameConfigure : MonoBehaviour {
 			return SystemLanguage.English;
 		} else if (language.Equals (SystemLanguage.Chinese.ToString ())) {
 			return SystemLanguage.Chinese;
-		} else if (Application.systemLanguage == SystemLanguage.Chinese) {
+		} else if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
 			return SystemLanguage.Chinese;
 		} else {
 			return SystemLanguage.English;

@@ -239,15 +239,14 @@ public class GuideText
     }
 
     /// <summary>
-    /// Caption for the first guide image. The English and Chinese texts describe different scores,
-    /// so check both when editing.
+    /// Caption for the first guide image: the number inside is the target score.
     /// </summary>
     public static string getCommonGuideText1()
     {
         switch (GlobalGameConfigure.getSystemLanguage())
         {
             case SystemLanguage.English:
-                return "is current score";
+                return "is target score";
             case SystemLanguage.Chinese:
                 return "内数字表示目标分数";
             default:
@@ -256,15 +255,14 @@ public class GuideText
     }
 
     /// <summary>
-    /// Caption for the second guide image. Its English and Chinese texts are also paired
-    /// differently.
+    /// Caption for the second guide image: the number above is the current score.
     /// </summary>
     public static string getCommonGuideText2()
     {
         switch (GlobalGameConfigure.getSystemLanguage())
         {
             case SystemLanguage.English:
-                return "is target score";
+                return "is current score";
             case SystemLanguage.Chinese:
                 return "上方数字表示当前分数";
             default:

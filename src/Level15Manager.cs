@@ -196,8 +196,8 @@ public class Level15Manager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         // The match is checked again after the delay, so scrolling past the target within half a
-        // second does not count.
-        if (currentValue == targetValue )
+        // second does not count, nor a match once the round is over.
+        if (currentValue == targetValue && isInGame)
         {
             isInGame = false;
             Success();

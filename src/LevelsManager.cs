@@ -23,7 +23,7 @@ public class LevelsManager : MonoBehaviour{
 
 	public void onLevelFail(int targetVolume,int userVolume,params object[] arg){
 		// isNewGame gates both fail and finish, so only the first result of a round shows a dialog
-		// and ad; fail clears it, finish leaves it set.
+		// and ad; both clear it.
 		if (isNewGame) {
 			isNewGame = false;
 			// Levels with index 0 to 2 never show interstitials; ads start at index 3.
@@ -45,6 +45,7 @@ public class LevelsManager : MonoBehaviour{
 	}
 	public void onLevelFinish(int targetVolume,params object[] arg){
 		if (isNewGame) {
+			isNewGame = false;
 			finishLevel ();
 			if(instance.isCurrentLevelNeedAds()){
 				GameAdsManager.instance.showGameFinishInterstitial (null);

@@ -102,8 +102,9 @@ public class OnCenterScrollView : MonoBehaviour ,IEndDragHandler,IBeginDragHandl
 	public IEnumerator scrollSlowCheck(){
 		yield return new WaitForSeconds (1.0f);
 		float velocity = Vector2.Distance(Vector2.zero,GetComponent<ScrollRect> ().velocity);
-		// Slow releases never arm hasVelocityUp, so this delayed check is what centers them.
-		if (velocity < targetVelocity && !hasVelocityUp) {
+		// Slow releases never arm hasVelocityUp, so this delayed check is what centers them, unless
+		// the list was grabbed again.
+		if (isEndDrag && velocity < targetVelocity && !hasVelocityUp) {
 			CenterToItem (findBestItemRectTransform ());
 			moveAniBegin = true;
 		}

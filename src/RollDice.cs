@@ -151,8 +151,8 @@ public class RollDice : MonoBehaviour
         {
             //克隆骰子对象
             dices[i] = MonoBehaviour.Instantiate(stdObj, canvasTrans) as Dice;
-            // Starting faces are 1 to 5; the int upper bound excludes 6.
-            dices[i].UpdateNum(Random.Range(1, 6));
+            // Starting faces are 1 to 6; the int upper bound is excluded.
+            dices[i].UpdateNum(Random.Range(1, 7));
         }
 
 

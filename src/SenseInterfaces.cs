@@ -21,7 +21,9 @@ public class SenseInterfaces : MonoBehaviour {
 	
 	public int getPhonePower(){
 #if UNITY_ANDROID && !UNITY_EDITOR
-		return getCurrentActivity().Call<int>("getPhonePower");
+		using (AndroidJavaObject activity = getCurrentActivity()) {
+			return activity.Call<int>("getPhonePower");
+		}
         #elif UNITY_IPHONE && !UNITY_EDITOR
        return __getPhonePower();
 #else
@@ -31,8 +33,10 @@ public class SenseInterfaces : MonoBehaviour {
 
 #if UNITY_ANDROID && !UNITY_EDITOR
 		public static AndroidJavaObject getCurrentActivity(){
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject jo;
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+				jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+			}
 			if (jo == null) {
 				throw new NullReferenceException("currentActivity is null");
 			}

@@ -14,8 +14,8 @@ namespace BatteryGame
 	    void Start () {
             int power = getPower();
             // Target is 1 to 10 below the current battery percentage, so the player must drain the
-            // phone to reach it.
-            targetVolume = power - Random.Range(1,11);
+            // phone to reach it; it is never below 1.
+            targetVolume = Mathf.Max(1, power - Random.Range(1,11));
 			targetVolumeText.text = targetVolume.ToString ();
 
             StartCoroutine(game());

@@ -87,6 +87,9 @@ namespace BoxPaintGame
 		}
 
 		public void GameFail(){		
+			if (isWin || isLose) {
+				return;
+			}
 			isLose = true;
 			LevelsManager.instance.onLevelFail (targetScore, score);
 		}

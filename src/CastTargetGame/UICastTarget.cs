@@ -46,8 +46,8 @@ namespace CastTargetGame
 				score = GetSubScore (posx - TARGET_1_LEFT);
 				if (score > 25) {
 					score = 25;
-				} else if (score < 0) {
-					score = 0;
+				} else if (score < 1) {
+					score = 1;
 				}
 			} else if (TargetType == TARGET_TYPE.TARGET2) {
 				// The lower clamps of 26, 51 and 76 keep each zone from sharing its start value

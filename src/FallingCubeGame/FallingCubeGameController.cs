@@ -52,9 +52,9 @@ namespace FallingCubeGame
 		}
 
 		void Update(){
-			if (Input.GetKey (KeyCode.LeftArrow)) {
+			if (Input.GetKeyDown (KeyCode.LeftArrow)) {
 				MoveToLeft ();
-			} else if (Input.GetKey (KeyCode.RightArrow)) {
+			} else if (Input.GetKeyDown (KeyCode.RightArrow)) {
 				MoveToRight ();
 			}
 		}

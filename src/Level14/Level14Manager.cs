@@ -47,6 +47,9 @@ namespace Level14
 		{
 			// _的位置
 			int currentIndex = changeString.IndexOf ("_");
+			if (currentIndex < 0) {
+				return;
+			}
 			print (string.Format (" the value currentIndex is : {0}", currentIndex));
 			changeString = changeString.Remove (currentIndex, 1);
 			changeString = changeString.Insert (currentIndex, inputNum.ToString ());

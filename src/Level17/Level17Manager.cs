@@ -90,7 +90,7 @@ public class Level17Manager : MonoBehaviour
         }
         else
         {
-            clickNum = 0;
+            clickNum = -1;
             ShowNum = 0;
             geText.text = "0";
             shiText.text = "0";
@@ -108,7 +108,7 @@ public class Level17Manager : MonoBehaviour
             fail();
         }
 
-        // clickNum advances even after the reset branch, leaving it at 1.
+        // After the reset branch this brings clickNum to 0, so the next click fills hundreds.
         clickNum++;
     }
 

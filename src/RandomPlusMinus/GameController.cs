@@ -58,8 +58,8 @@ public class GameController : MonoBehaviour {
             return;
         }
 
-        // Step size for this button is always 3, against 1 to 16 for onPlusMinusN.
-        int num = 3;
+        // Step size for this button is always 1, against 1 to 16 for onPlusMinusN.
+        int num = 1;
         int ratio;
         if (volume < targetVolume)
         {

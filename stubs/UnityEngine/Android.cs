@@ -5,11 +5,15 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : IDisposable {
 		readonly string className;
 
 		public AndroidJavaObject(string className) {
 			this.className = className;
+		}
+
+		// No Java reference is held here, so there is nothing to release.
+		public void Dispose() {
 		}
 
 		public T Call<T>(string methodName, params object[] args) {

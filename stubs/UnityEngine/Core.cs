@@ -143,6 +143,10 @@ namespace UnityEngine {
 		public static float Abs(float f) {
 			return Math.Abs(f);
 		}
+
+		public static int Max(int a, int b) {
+			return Math.Max(a, b);
+		}
 	}
 
 	public static class Random {
@@ -197,15 +201,21 @@ namespace UnityEngine {
 
 	public enum SystemLanguage {
 		Chinese,
+		ChineseSimplified,
+		ChineseTraditional,
 		English
 	}
 
 	public static class Application {
-		// The machine's locale: a LANG starting with "zh" is Chinese, anything else English.
+		// The machine's locale, as a device reports it: a LANG of zh_TW or zh_HK is Traditional
+		// Chinese, any other starting with "zh" Simplified Chinese, anything else English.
 		public static SystemLanguage systemLanguage {
 			get {
 				string lang = Environment.GetEnvironmentVariable("LANG") ?? string.Empty;
-				return lang.StartsWith("zh") ? SystemLanguage.Chinese : SystemLanguage.English;
+				if (lang.StartsWith("zh_TW") || lang.StartsWith("zh_HK")) {
+					return SystemLanguage.ChineseTraditional;
+				}
+				return lang.StartsWith("zh") ? SystemLanguage.ChineseSimplified : SystemLanguage.English;
 			}
 		}
 
@@ -230,9 +240,9 @@ namespace UnityEngine {
 		public static bool multiTouchEnabled;
 		public static Vector3 mousePosition;
 
-		// The keys that the host holds down.
-		public static bool GetKey(KeyCode key) {
-			return Engine.keysHeld.Contains(key);
+		// A key that the host holds down now and did not hold in the frame before.
+		public static bool GetKeyDown(KeyCode key) {
+			return Engine.keysHeld.Contains(key) && !Engine.keysHeldBefore.Contains(key);
 		}
 	}
 

@@ -16,6 +16,7 @@ namespace UnityEngine {
 		public static bool quitRequested;
 		public static int batteryLevel = 100;
 		public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysHeldBefore = new HashSet<KeyCode>();
 		public static readonly List<string> openedURLs = new List<string>();
 
 		internal static double time;
@@ -43,7 +44,7 @@ namespace UnityEngine {
 		}
 
 		// One frame: pending Starts, FixedUpdate, the physics step, Update, due coroutines and
-		// invokes, the layout, then pending destroys and a pending scene switch.
+		// invokes, the layout, then pending destroys, a pending scene switch, and the keys held.
 		public static void Frame() {
 			frame++;
 			time += frameTime;
@@ -83,6 +84,8 @@ namespace UnityEngine {
 				activeScene = scene;
 				SceneManager.OnLoaded(scene);
 			}
+			keysHeldBefore.Clear();
+			keysHeldBefore.UnionWith(keysHeld);
 		}
 
 		// Runs frames for that much game time.

@@ -23,8 +23,10 @@ public class ConfigureTests {
 		if (Host.Fresh(this)) return;
 		string lang = Environment.GetEnvironmentVariable("LANG");
 		try {
-			Environment.SetEnvironmentVariable("LANG", "zh_CN.UTF-8");
-			Assert.Equal(SystemLanguage.Chinese, GlobalGameConfigure.getSystemLanguage());
+			foreach (string device in new[] { "zh_CN.UTF-8", "zh_TW.UTF-8" }) {
+				Environment.SetEnvironmentVariable("LANG", device);
+				Assert.Equal(SystemLanguage.Chinese, GlobalGameConfigure.getSystemLanguage());
+			}
 			GlobalGameConfigure.setSystemLanguage(SystemLanguage.English);
 			Assert.Equal(SystemLanguage.English, GlobalGameConfigure.getSystemLanguage());
 		} finally {

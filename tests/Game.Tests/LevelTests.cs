@@ -66,7 +66,11 @@ public class LevelTests {
 		string target = c.targetVolumeText.text;
 		Assert.Equal("0", c.volumeText.text);
 		for (int i = 0; i < 1000 && !Host.Finished(1); i++) {
-			if ((int.Parse(target) - int.Parse(c.volumeText.text)) % 3 == 0) c.onPlusMinus1(); else c.onPlusMinusN();
+			int before = int.Parse(c.volumeText.text);
+			if (System.Math.Abs(int.Parse(target) - before) < 5) {
+				c.onPlusMinus1();
+				Assert.InRange(int.Parse(c.volumeText.text) - before, -1, 1);
+			} else c.onPlusMinusN();
 			Assert.InRange(int.Parse(c.volumeText.text), 0, 100);
 			Engine.Frame();
 		}

@@ -181,11 +181,13 @@ public class PhysicsLevelTests {
 	}
 
 	// Plays as a player: while no cube is near the catcher, moves it to the lane of the next row's
-	// cube (or gap) that costs least; checks the score after each catch. Answers the fastest fall.
+	// cube (or gap) that costs least, a key press a lane; checks the score after each catch.
+	// Answers the fastest fall.
 	float Play(System.Func<UIFallingCube, int> cost) {
 		float fastest = 0;
 		while (!Host.Overlay.gameFinishDialog.activeSelf && !Host.Overlay.gameFailDialog.activeSelf) {
 			Assert.InRange(Time.time, 0, 300);
+			bool held = Engine.keysHeld.Count > 0;
 			Engine.keysHeld.Clear();
 			float y = Y(cubes.uiVolumnCube);
 			List<UIFallingCube> all = Falling();
@@ -198,7 +200,7 @@ public class PhysicsLevelTests {
 				UIFallingCube[] lanes = new UIFallingCube[3];
 				above.Where(c => Y(c) < low + 1).ToList().ForEach(c => lanes[(int)System.Math.Round(c.transform.localPosition.x / 95) + 1] = c);
 				float dx = 95 * Enumerable.Range(-1, 3).OrderBy(i => cost(lanes[i + 1])).First() - cubes.volumnObj.transform.localPosition.x;
-				if (dx != 0) {
+				if (dx != 0 && !held) {
 					Engine.keysHeld.Add(dx < 0 ? KeyCode.LeftArrow : KeyCode.RightArrow);
 				}
 			}
@@ -219,6 +221,14 @@ public class PhysicsLevelTests {
 		if (Host.Fresh(this)) return;
 		Random.InitState(1);
 		Host.OpenLevel(14, BuildFallingCube);
+		// A key held for several frames moves the catcher one lane.
+		foreach (KeyCode key in new[] { KeyCode.LeftArrow, KeyCode.RightArrow }) {
+			Engine.keysHeld.Add(key);
+			Engine.Run(0.1f);
+			Engine.keysHeld.Clear();
+			Engine.Frame();
+		}
+		Assert.Equal(0, cubes.volumnObj.transform.localPosition.x);
 		// Wants a plus, then a reset, then a minus at 0.
 		Play(c => (object)c == null ? 1 : c.type == (resets > 0 ? UIFallingCube.Type.MINUS_1 : score > 0 ? UIFallingCube.Type.RESET : UIFallingCube.Type.PLUS_3) ? 0 : 2);
 		Assert.True(resets > 0);
