@@ -62,11 +62,12 @@ public class GlobalGameConfigure : MonoBehaviour {
 	/// </summary>
 	public static SystemLanguage getSystemLanguage(){
 		string language = PlayerPrefs.GetString ("language", string.Empty);
+		SystemLanguage device = Application.systemLanguage;
 		if (language.Equals (SystemLanguage.English.ToString ())) {
 			return SystemLanguage.English;
 		} else if (language.Equals (SystemLanguage.Chinese.ToString ())) {
 			return SystemLanguage.Chinese;
-		} else if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
+		} else if (device == SystemLanguage.Chinese || device == SystemLanguage.ChineseSimplified || device == SystemLanguage.ChineseTraditional) {
 			return SystemLanguage.Chinese;
 		} else {
 			return SystemLanguage.English;
