@@ -9,11 +9,11 @@ using UnityEngine;
 public class GameAdsManager : MonoBehaviour {
 	public static  GameAdsManager instance;
 
-	public const string mopudIdGameSuccess = "YOUR_MOPUB_AD_UNIT_ID_GAME_SUCCESS";
-	public const string mopudIdGameFail = "YOUR_MOPUB_AD_UNIT_ID_GAME_FAIL";
-	public const string mopudIdJumpLevel = "YOUR_MOPUB_AD_UNIT_ID_JUMP_LEVEL";
-	public const string mopudIdReplay = "YOUR_MOPUB_AD_UNIT_ID_REPLAY";
-	public const string mopudIdHint = "YOUR_MOPUB_AD_UNIT_ID_HINT";
+	public const string mopubIdGameSuccess = "YOUR_MOPUB_AD_UNIT_ID_GAME_SUCCESS";
+	public const string mopubIdGameFail = "YOUR_MOPUB_AD_UNIT_ID_GAME_FAIL";
+	public const string mopubIdJumpLevel = "YOUR_MOPUB_AD_UNIT_ID_JUMP_LEVEL";
+	public const string mopubIdReplay = "YOUR_MOPUB_AD_UNIT_ID_REPLAY";
+	public const string mopubIdHint = "YOUR_MOPUB_AD_UNIT_ID_HINT";
 
 	public delegate void OnGameAdsFinish ();
 	public OnGameAdsFinish onGameAdsFinish;
@@ -22,11 +22,11 @@ public class GameAdsManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		MoPubAdsManager.instance.init ();
-		MoPubAdsManager.instance.addInterstitialId (mopudIdGameSuccess);
-		MoPubAdsManager.instance.addInterstitialId (mopudIdGameFail);
-		MoPubAdsManager.instance.addInterstitialId (mopudIdJumpLevel);
-		MoPubAdsManager.instance.addInterstitialId (mopudIdReplay);
-		MoPubAdsManager.instance.addInterstitialId (mopudIdHint);
+		MoPubAdsManager.instance.addInterstitialId (mopubIdGameSuccess);
+		MoPubAdsManager.instance.addInterstitialId (mopubIdGameFail);
+		MoPubAdsManager.instance.addInterstitialId (mopubIdJumpLevel);
+		MoPubAdsManager.instance.addInterstitialId (mopubIdReplay);
+		MoPubAdsManager.instance.addInterstitialId (mopubIdHint);
 	}
 
 	static GameAdsManager(){
@@ -36,29 +36,29 @@ public class GameAdsManager : MonoBehaviour {
 	}
 
 	public bool isGameFailInterstitialValid(){
-		return MoPubAdsManager.instance.isInterstitialValid (mopudIdGameFail);
+		return MoPubAdsManager.instance.isInterstitialValid (mopubIdGameFail);
 	}
 
 	/// <summary>
-	/// The callback is stored even when ads are removed. In that case it only runs if onAdsFinihs
+	/// The callback is stored even when ads are removed. In that case it only runs if onAdsFinish
 	/// is called from elsewhere.
 	/// </summary>
 	public void showGameFailInterstitial(OnGameAdsFinish onGameAdsFinish){
 		this.onGameAdsFinish = onGameAdsFinish;
 		if (!GlobalGameConfigure.hasRemoveAds ()) {
-			StartCoroutine (showIAdAfterWhile (mopudIdGameFail));
+			StartCoroutine (showIAdAfterWhile (mopubIdGameFail));
 		}
 	}
 
 	public bool isGameFinishInterstitialValid(){
-		return MoPubAdsManager.instance.isInterstitialValid (mopudIdGameSuccess);
+		return MoPubAdsManager.instance.isInterstitialValid (mopubIdGameSuccess);
 	}
 
 	public void showGameFinishInterstitial(OnGameAdsFinish onGameAdsFinish){
 		this.onGameAdsFinish = onGameAdsFinish;
 
 		if (!GlobalGameConfigure.hasRemoveAds ()) {
-			StartCoroutine (showIAdAfterWhile (mopudIdGameSuccess));
+			StartCoroutine (showIAdAfterWhile (mopubIdGameSuccess));
 		}
 	}
 
@@ -72,11 +72,11 @@ public class GameAdsManager : MonoBehaviour {
 	public void showRewardVideo(OnGameAdsFinish onGameAdsFinish){
 		this.onGameAdsFinish = onGameAdsFinish;
 
-		onAdsFinihs ();
+		onAdsFinish ();
 	}
 
 	public bool isJumpLevelInterstitialValid(){
-		return MoPubAdsManager.instance.isInterstitialValid (mopudIdJumpLevel);
+		return MoPubAdsManager.instance.isInterstitialValid (mopubIdJumpLevel);
 	}
 
 	/// <summary>
@@ -84,35 +84,35 @@ public class GameAdsManager : MonoBehaviour {
 	/// </summary>
 	public void showJumpLevelInterstitial(OnGameAdsFinish onGameAdsFinish){
 		this.onGameAdsFinish = onGameAdsFinish;
-		StartCoroutine (showIAdAfterWhile (mopudIdJumpLevel));
+		StartCoroutine (showIAdAfterWhile (mopubIdJumpLevel));
 	}
 
 	public bool isReplayInterstitialValid(){
-		return MoPubAdsManager.instance.isInterstitialValid (mopudIdReplay);
+		return MoPubAdsManager.instance.isInterstitialValid (mopubIdReplay);
 	}
 
 	public void showReplayInterstitial(OnGameAdsFinish onGameAdsFinish){
 		this.onGameAdsFinish = onGameAdsFinish;
 		if (!GlobalGameConfigure.hasRemoveAds ()) {
-			StartCoroutine (showIAdAfterWhile (mopudIdReplay));
+			StartCoroutine (showIAdAfterWhile (mopubIdReplay));
 		}
 	}
 
 	public bool isHintInterstitialValid(){
-		return MoPubAdsManager.instance.isInterstitialValid (mopudIdHint);
+		return MoPubAdsManager.instance.isInterstitialValid (mopubIdHint);
 	}
 
-	public void showHintIInterstitial(OnGameAdsFinish onGameAdsFinish){
+	public void showHintInterstitial(OnGameAdsFinish onGameAdsFinish){
 		this.onGameAdsFinish = onGameAdsFinish;
 		if (!GlobalGameConfigure.hasRemoveAds ()) {
-			StartCoroutine (showIAdAfterWhile (mopudIdHint));
+			StartCoroutine (showIAdAfterWhile (mopubIdHint));
 		}
 	}
 
 	/// <summary>
 	/// The callback is cleared after one call so a later finish event cannot run it twice.
 	/// </summary>
-	public void onAdsFinihs(){
+	public void onAdsFinish(){
 		if (onGameAdsFinish != null) {
 			onGameAdsFinish ();
 			onGameAdsFinish = null;

@@ -194,13 +194,13 @@ public class GameUI : MonoBehaviour {
 	/// Shows the hint ad whether or not the level needs ads; showHintAds checks that first.
 	/// </summary>
 	public void guide(){
-		GameAdsManager.instance.showHintIInterstitial (null);
+		GameAdsManager.instance.showHintInterstitial (null);
 		guideDialog.SetActive (true);
 	}
 
 	public void showHintAds(){
 		if (LevelsManager.instance.isCurrentLevelNeedAds()) {
-			GameAdsManager.instance.showHintIInterstitial(null);
+			GameAdsManager.instance.showHintInterstitial(null);
 		}
 	}
 

@@ -252,7 +252,7 @@ public class LevelTests {
 		Assert.Equal("00:00", m.timerText.text);
 		Failed(7, m.targetValueText.text, "14");
 		Engine.Run(3);
-		Assert.Single(MoPubAdsManager.instance.shownAds, GameAdsManager.mopudIdGameFail);
+		Assert.Single(MoPubAdsManager.instance.shownAds, GameAdsManager.mopubIdGameFail);
 	}
 
 	[Fact]

@@ -79,7 +79,7 @@ public class ServiceTests {
 		Engine.Run(1.98f);
 		Assert.Empty(MoPubAdsManager.instance.shownAds);
 		Engine.Frame();
-		Assert.Equal(new[] { GameAdsManager.mopudIdGameSuccess }, MoPubAdsManager.instance.shownAds);
+		Assert.Equal(new[] { GameAdsManager.mopubIdGameSuccess }, MoPubAdsManager.instance.shownAds);
 		Assert.Equal(0.6f, GlobalBgMusic.instance.bgPlayer.volume);
 		Assert.True(GlobalBgMusic.instance.isMusicOn());
 
@@ -90,7 +90,7 @@ public class ServiceTests {
 		LevelsManager.instance.onLevelFail(60, 1);
 		Engine.Run(2f);
 		Assert.Equal(5, MoPubAdsManager.instance.shownAds.Count);
-		Assert.Contains(GameAdsManager.mopudIdGameFail, MoPubAdsManager.instance.shownAds);
+		Assert.Contains(GameAdsManager.mopubIdGameFail, MoPubAdsManager.instance.shownAds);
 
 		GlobalGameConfigure.removeAds();
 		LevelsManager.instance.onLevelFail(60, 1);
