@@ -31,7 +31,7 @@ public class GlobalBgMusic : MonoBehaviour {
 		if (isMusicOn ()) {
 			// The saved volume runs from 0 to 100 and is scaled to 0.0–1.0. For example, 70 gives
 			// 0.7.
-			bgPlayer.volume = getBgMusciVolume () / 100.0f;
+			bgPlayer.volume = getBgMusicVolume () / 100.0f;
 		} else {
 			bgPlayer.volume = 0;
 		}
@@ -43,7 +43,7 @@ public class GlobalBgMusic : MonoBehaviour {
 	}
 
 	public void resumeMusic(){
-		instance.bgPlayer.volume = GlobalBgMusic.instance.getBgMusciVolume () / 100.0f;
+		instance.bgPlayer.volume = GlobalBgMusic.instance.getBgMusicVolume () / 100.0f;
 		PlayerPrefs.SetInt ("isBgMusicOn", 1);
 	}
 
@@ -51,7 +51,7 @@ public class GlobalBgMusic : MonoBehaviour {
 		return PlayerPrefs.GetInt ("isBgMusicOn", 1) == 1 ? true : false;
 	}
 
-	public int getBgMusciVolume(){
+	public int getBgMusicVolume(){
 		return PlayerPrefs.GetInt ("BgMusicVolume", 100);
 	}
 
@@ -59,7 +59,7 @@ public class GlobalBgMusic : MonoBehaviour {
 	/// Clamps to 0–100 before saving. While music is off, the new value is saved but the player
 	/// stays at volume 0.
 	/// </summary>
-	public void setBgMusciVolume(int volume){
+	public void setBgMusicVolume(int volume){
 		if (volume > 100) {
 			volume = 100;
 		}
@@ -68,7 +68,7 @@ public class GlobalBgMusic : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt ("BgMusicVolume", volume);
 		if (isMusicOn()) {
-			instance.bgPlayer.volume = getBgMusciVolume () / 100.0f;
+			instance.bgPlayer.volume = getBgMusicVolume () / 100.0f;
 		}
 	}
 }

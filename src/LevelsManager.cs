@@ -50,7 +50,7 @@ public class LevelsManager : MonoBehaviour{
 			if(instance.isCurrentLevelNeedAds()){
 				GameAdsManager.instance.showGameFinishInterstitial (null);
 			}
-			GlobalBgMusic.instance.setBgMusciVolume (targetVolume);
+			GlobalBgMusic.instance.setBgMusicVolume (targetVolume);
 			StartCoroutine(showGameSuccessDialog());
 	}
 	}

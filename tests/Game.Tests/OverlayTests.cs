@@ -72,7 +72,7 @@ public class OverlayTests {
 		Assert.False(on.activeSelf);
 		Assert.True(off.activeSelf);
 		Assert.Equal(0f, GlobalBgMusic.instance.bgPlayer.volume);
-		GlobalBgMusic.instance.setBgMusciVolume(130);
+		GlobalBgMusic.instance.setBgMusicVolume(130);
 		Assert.Equal(0f, GlobalBgMusic.instance.bgPlayer.volume);
 		main.onVolumeClick();
 		Assert.True(on.activeSelf);
