@@ -62,7 +62,7 @@ public class Main : MonoBehaviour {
 
 		GlobalGameUI globalUI = GlobalGameUI.instance;
 		GameAdsManager gameAdsManager = GameAdsManager.instance;
-		RemoteConfig remotceConfig = RemoteConfig.instance;
+		RemoteConfig remoteConfig = RemoteConfig.instance;
 		GlobalBgMusic bgMusic = GlobalBgMusic.instance;
 
 		// Any language other than English or Chinese leaves titleSprite null. In practice

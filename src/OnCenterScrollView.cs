@@ -56,8 +56,8 @@ public class OnCenterScrollView : MonoBehaviour ,IEndDragHandler,IBeginDragHandl
 		args.Add ("onupdatetarget",gameObject);
 		iTween.ValueTo (gameObject,args);
 	}
-	public void updateCenterItem(Vector2 posisiton){
-		contentTransform.GetComponent<RectTransform> ().anchoredPosition = posisiton;
+	public void updateCenterItem(Vector2 position){
+		contentTransform.GetComponent<RectTransform> ().anchoredPosition = position;
 	}
 	public void onCenterToItemFinish(){
 		moveAniBegin = false;

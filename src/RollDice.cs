@@ -188,25 +188,22 @@ public class RollDice : MonoBehaviour
     
     void Update()
     {
-        int c = 0;
-        bool d;
-        bool areSucceeded = false;
+        bool allStopped;
+        bool isFailed = false;
 
         if (state == State.Started)
         {
-            d = true;
+            allStopped = true;
             foreach (var item in dices)
             {
                 if (item.state != Dice.State.Stopped)
                 {
-                    d = false;
-                    // c counts running dice but is not used afterwards.
-                    ++c;
+                    allStopped = false;
                 }
             }
 
             // With every die stopped, any total other than the target fails.
-            if (d)
+            if (allStopped)
             {
                 currNum = 0;
                 foreach (var item in dices)
@@ -223,7 +220,7 @@ public class RollDice : MonoBehaviour
                     LevelsManager.instance.onLevelFinish(targetNum);
 
                 }
-                else { areSucceeded = true; }
+                else { isFailed = true; }
             }
             else
             {
@@ -241,11 +238,11 @@ public class RollDice : MonoBehaviour
                     LevelsManager.instance.onLevelFinish(targetNum);
 
                 }
-                else if (currNum > targetNum) { areSucceeded = true; }
+                else if (currNum > targetNum) { isFailed = true; }
             }
 
             // The Succeeded and Failed states keep Update from reporting the result twice.
-            if (areSucceeded)
+            if (isFailed)
             {
                 state = State.Failed;
                 LevelsManager.instance.onLevelFail(targetNum, currNum);

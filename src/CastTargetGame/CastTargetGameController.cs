@@ -59,17 +59,17 @@ namespace CastTargetGame
 		/// shows the exact target.
 		/// </summary>
 		public void OnBallDropToGround(float score){
-			int score1 = (int)score;
+			int clampedScore = (int)score;
 			if (score < 1) {
-				score1 = 1;
+				clampedScore = 1;
 			}else if(score > 100){
-				score1 = 100;
+				clampedScore = 100;
 			}
-			if (Math.Abs (score1 - targetScore) <= 2) {
+			if (Math.Abs (clampedScore - targetScore) <= 2) {
 				ScoreText.text = targetScore.ToString();
 				win();
 			}else{
-				ScoreText.text = score1.ToString();
+				ScoreText.text = clampedScore.ToString();
 			}
 
 		}

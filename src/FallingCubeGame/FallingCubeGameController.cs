@@ -34,7 +34,7 @@ namespace FallingCubeGame
 		// 当前游戏得分
 		private int score;
 		// 游戏已经进行的时间（方便计算加速）
-		private float gameLasingTime;
+		private float gameLastingTime;
 		// 游戏中上一个生成的下落方块
 		private GameObject lastCube;
 		private Vector2 CubeFallingSpeed;
@@ -45,8 +45,8 @@ namespace FallingCubeGame
 			targetScore = Random.Range(50, 101);
 			TargetScoreText.text = targetScore.ToString();
 			ScoreText.text = "0";
-			gameLasingTime = 0f;
-			// GameLoop runs every 0.2 s after a 0.5 s delay; gameLasingTime advances by the same
+			gameLastingTime = 0f;
+			// GameLoop runs every 0.2 s after a 0.5 s delay; gameLastingTime advances by the same
 			// step.
 			InvokeRepeating ("GameLoop", DELAY_TIME, DELTA_TIME);
 		}
@@ -63,7 +63,7 @@ namespace FallingCubeGame
 			if (isWin || isLose){
 				return;
 			}
-			gameLasingTime += DELTA_TIME;
+			gameLastingTime += DELTA_TIME;
 
 			GenerateFallingCube ();
 			Boost ();
@@ -72,7 +72,7 @@ namespace FallingCubeGame
 		void Boost(){
 			// Holds for all five ticks of each even second, so the speed is rebroadcast about five
 			// times, growing by 12 every two seconds, e.g. at 6 s it is -186.
-			int i = (int)gameLasingTime;
+			int i = (int)gameLastingTime;
 			if (i % 2 == 0) {
 				CubeFallingSpeed = new Vector2(0, -BASE_FALLING_SPEED - 12 * (i / 2));
 				LoopPanel.gameObject.BroadcastMessage ("Boost", CubeFallingSpeed);

@@ -17,7 +17,7 @@ using UnityEngine.SceneManagement;
 
 		// Use this for initialization
 		void Start () {
-			button.GetComponent<UIButtonCallback> ().SetOnLongClickListener (new UIButtonCallback.OnLongClick (OnLongClickListaner));
+			button.GetComponent<UIButtonCallback> ().SetOnLongClickListener (new UIButtonCallback.OnLongClick (OnLongClickListener));
 			targetScore = UnityEngine.Random.Range (1, 101);
 			TargetScoreText.text = targetScore.ToString();
 			ScoreText.text = "0";
@@ -27,7 +27,7 @@ using UnityEngine.SceneManagement;
 		/// Hold time sets horizontal speed at 500 per second, with a floor of 70, e.g. 0.1 s gives
 		/// 70 and 0.5 s gives 250; vertical speed is always 800.
 		/// </summary>
-		private void OnLongClickListaner(float lastingTime){
+		private void OnLongClickListener(float lastingTime){
 			Destroy(ball);
 			ball = Instantiate(Resources.Load("horizontal_parabola/_Prefabs/Ball")) as GameObject;
 			ball.transform.parent = this.transform.parent;
