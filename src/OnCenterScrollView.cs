@@ -38,8 +38,8 @@ public class OnCenterScrollView : MonoBehaviour ,IEndDragHandler,IBeginDragHandl
 		// Positions are read from layout, so canvases are forced to rebuild first or stale
 		// positions give the wrong offset.
 		Canvas.ForceUpdateCanvases();
-		Vector2 a = (Vector2)scrollRect.transform.InverseTransformPoint(contentTransform.GetComponent<RectTransform>().position);
-		Vector2 b = (Vector2)scrollRect.transform.InverseTransformPoint(targetRectTransform.position);
+		Vector2 a = scrollRect.transform.InverseTransformPoint(contentTransform.GetComponent<RectTransform>().position);
+		Vector2 b = scrollRect.transform.InverseTransformPoint(targetRectTransform.position);
 		// Shifting the content by content-minus-item puts the item at the scroll view's local
 		// origin.
 		Vector2 c = a - b;
@@ -65,16 +65,16 @@ public class OnCenterScrollView : MonoBehaviour ,IEndDragHandler,IBeginDragHandl
 	public void centerToFirst(){
 		Canvas.ForceUpdateCanvases();
 		RectTransform targetRectTransform = contentTransform.GetChild (0).GetComponent<RectTransform> ();
-		Vector2 a = (Vector2)scrollRect.transform.InverseTransformPoint(contentTransform.GetComponent<RectTransform>().position);
-		Vector2 b = (Vector2)scrollRect.transform.InverseTransformPoint(targetRectTransform.position);
+		Vector2 a = scrollRect.transform.InverseTransformPoint(contentTransform.GetComponent<RectTransform>().position);
+		Vector2 b = scrollRect.transform.InverseTransformPoint(targetRectTransform.position);
 		Vector2 c = a - b;
 		contentTransform.GetComponent<RectTransform> ().anchoredPosition = c ;
 	}
 	public void centerTo(int index){
 		Canvas.ForceUpdateCanvases();
 		RectTransform targetRectTransform = contentTransform.GetChild (index).GetComponent<RectTransform> ();
-		Vector2 a = (Vector2)scrollRect.transform.InverseTransformPoint(contentTransform.GetComponent<RectTransform>().position);
-		Vector2 b = (Vector2)scrollRect.transform.InverseTransformPoint(targetRectTransform.position);
+		Vector2 a = scrollRect.transform.InverseTransformPoint(contentTransform.GetComponent<RectTransform>().position);
+		Vector2 b = scrollRect.transform.InverseTransformPoint(targetRectTransform.position);
 		Vector2 c = a - b;
 		contentTransform.GetComponent<RectTransform> ().anchoredPosition = c ;
 	}
@@ -117,7 +117,7 @@ public class OnCenterScrollView : MonoBehaviour ,IEndDragHandler,IBeginDragHandl
 		RectTransform bestItemRectTransform = null;
 		for (int i = 0; i < contentTransform.childCount; i++) {
 			RectTransform itemRectTransform = contentTransform.GetChild (i).GetComponent<RectTransform> ();
-			Vector2 c = (Vector2)scrollRect.transform.InverseTransformPoint(itemRectTransform.position);
+			Vector2 c = scrollRect.transform.InverseTransformPoint(itemRectTransform.position);
 			float distance = Vector2.Distance(Vector2.zero,c);
 			if (distance < minDistance) {
 				minDistance = distance;

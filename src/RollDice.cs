@@ -150,7 +150,7 @@ public class RollDice : MonoBehaviour
         for (int i = 0; i < diceCnt; i++)
         {
             //克隆骰子对象
-            dices[i] = MonoBehaviour.Instantiate(stdObj, canvasTrans) as Dice;
+            dices[i] = Instantiate(stdObj, canvasTrans);
             // Starting faces are 1 to 6; the int upper bound is excluded.
             dices[i].UpdateNum(Random.Range(1, 7));
         }

@@ -19,7 +19,7 @@ public class UIParabolaGround : MonoBehaviour {
 		Rigidbody2D rigidbody2d = coll.gameObject.GetComponent<Rigidbody2D> ();
 		rigidbody2d.velocity = Vector2.zero;
 
-		GameObject.Find ("GameController").gameObject.SendMessage ("FlyingFinish", coll.transform.localPosition);
+		GameObject.Find ("GameController").SendMessage ("FlyingFinish", coll.transform.localPosition);
 	}
 
 	void OnTriggerEnter2D(Collider2D collider){

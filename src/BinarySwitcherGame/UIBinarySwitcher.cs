@@ -45,7 +45,7 @@ namespace BinarySwitcherGame
 			baseCoefficient = isOn ? 1 : 0;
 			// The controller is found by object name, so the scene object must be called exactly
 			// "BinaryGameController".
-			GameObject.Find ("BinaryGameController").gameObject.SendMessage ("UpdateScore");
+			GameObject.Find ("BinaryGameController").SendMessage ("UpdateScore");
 		}
 	}
 }

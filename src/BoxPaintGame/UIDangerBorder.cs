@@ -22,7 +22,7 @@ namespace BoxPaintGame
 		public void OnPointerEnter(PointerEventData eventData)
 		{
 
-			GameObject.Find ("GameController").gameObject.SendMessage ("GameFail");
+			GameObject.Find ("GameController").SendMessage ("GameFail");
 		}
 			
 	}

@@ -26,7 +26,7 @@ namespace BoxPaintGame
 		public void Reset()
 		{
 			CubeColor = COLOR.WHITE;
-			base.gameObject.GetComponent<Image>().color = Color.white;
+			gameObject.GetComponent<Image>().color = Color.white;
 		}
 
 		public void OnPointerDown(PointerEventData eventData)
@@ -54,9 +54,9 @@ namespace BoxPaintGame
 			}
 			if(CubeColor == COLOR.WHITE){
 				CubeColor = COLOR.BLACK;
-				base.gameObject.GetComponent<Image>().color = Color.black;
+				gameObject.GetComponent<Image>().color = Color.black;
 				// Relies on the controller object being named "GameController".
-				GameObject.Find ("GameController").gameObject.SendMessage ("AddScore");
+				GameObject.Find ("GameController").SendMessage ("AddScore");
 			}
 		}
 	}

@@ -74,7 +74,7 @@ namespace CastTargetGame
 				}
 			}
 
-			GameObject.Find ("GameController").gameObject.SendMessage ("OnBallDropToGround", (float)score);
+			GameObject.Find ("GameController").SendMessage ("OnBallDropToGround", (float)score);
 		}
 
 		private int GetSubScore(float deltaX){

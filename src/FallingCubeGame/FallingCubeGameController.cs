@@ -75,7 +75,7 @@ namespace FallingCubeGame
 			int i = (int)gameLastingTime;
 			if (i % 2 == 0) {
 				CubeFallingSpeed = new Vector2(0, -BASE_FALLING_SPEED - 12 * (i / 2));
-				LoopPanel.gameObject.BroadcastMessage ("Boost", CubeFallingSpeed);
+				LoopPanel.BroadcastMessage ("Boost", CubeFallingSpeed);
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace FallingCubeGame
 				gameObj.transform.localScale = new Vector3 (1, 1, 1);
 				// Lanes are at x -95, 0 and 95, matching the catcher positions.
 				gameObj.transform.localPosition = new Vector3 (beginX + 95 * i, 395, 0);
-				gameObj.gameObject.GetComponent<Rigidbody2D> ().velocity = CubeFallingSpeed;
+				gameObj.GetComponent<Rigidbody2D> ().velocity = CubeFallingSpeed;
 				lastCube = gameObj;
 			}
 		}
@@ -157,13 +157,13 @@ namespace FallingCubeGame
 			isWin = true;
 
 			// A zero velocity freezes every cube still falling.
-			LoopPanel.gameObject.BroadcastMessage ("Boost", new Vector2(0, 0));
+			LoopPanel.BroadcastMessage ("Boost", new Vector2(0, 0));
 			LevelsManager.instance.onLevelFinish (targetScore);
 		}
 
 		public void lose(){
 			isLose = true;
-			LoopPanel.gameObject.BroadcastMessage ("Boost", new Vector2(0, 0));
+			LoopPanel.BroadcastMessage ("Boost", new Vector2(0, 0));
 			LevelsManager.instance.onLevelFail (targetScore, score);
 		}
 

@@ -25,7 +25,7 @@ namespace FallingCubeGame
 			print ("碰撞");
 			UIFallingCube uiFallingCube = coll.gameObject.GetComponent<UIFallingCube> ();
 			// Scoring goes through the object named "GameController".
-			GameObject.Find ("GameController").gameObject.SendMessage ("OnCubeCollision", uiFallingCube.type);
+			GameObject.Find ("GameController").SendMessage ("OnCubeCollision", uiFallingCube.type);
 			Destroy (coll.gameObject);
 		}
 
@@ -33,14 +33,14 @@ namespace FallingCubeGame
 		/// Moves one lane per call and does nothing when already at the left edge.
 		/// </summary>
 		public void MoveToLeft(){
-			Vector3 localPos = base.gameObject.transform.localPosition;
+			Vector3 localPos = gameObject.transform.localPosition;
 			if (posStatus == POS_STATUS.MIDDLE) {
 				print ("MoveToLeft#1");
-				base.gameObject.transform.localPosition = new Vector3 (-95, localPos.y, localPos.z);
+				gameObject.transform.localPosition = new Vector3 (-95, localPos.y, localPos.z);
 				posStatus = POS_STATUS.LEFT;
 			} else if(posStatus == POS_STATUS.RIGHT){
 				print ("MoveToLeft#2");
-				base.gameObject.transform.localPosition = new Vector3 (0, localPos.y, localPos.z);
+				gameObject.transform.localPosition = new Vector3 (0, localPos.y, localPos.z);
 				posStatus = POS_STATUS.MIDDLE;
 			}
 		}
@@ -48,21 +48,21 @@ namespace FallingCubeGame
 		/// Moves one lane per call and does nothing when already at the right edge.
 		/// </summary>
 		public void MoveToRight(){
-			Vector3 localPos = base.gameObject.transform.localPosition;
+			Vector3 localPos = gameObject.transform.localPosition;
 			if (posStatus == POS_STATUS.LEFT) {
 				print ("MoveToRight#1");
-				base.gameObject.transform.localPosition = new Vector3 (0, localPos.y, localPos.z);
+				gameObject.transform.localPosition = new Vector3 (0, localPos.y, localPos.z);
 				posStatus = POS_STATUS.MIDDLE;
 			} else if(posStatus == POS_STATUS.MIDDLE){
 				print ("MoveToRight#2");
-				base.gameObject.transform.localPosition = new Vector3 (95, localPos.y, localPos.z);
+				gameObject.transform.localPosition = new Vector3 (95, localPos.y, localPos.z);
 				posStatus = POS_STATUS.RIGHT;
 			}
 		}
 
 		public void MoveToMid(){
-			Vector3 localPos = base.gameObject.transform.localPosition;
-			base.gameObject.transform.localPosition = new Vector3 (0, localPos.y, localPos.z);
+			Vector3 localPos = gameObject.transform.localPosition;
+			gameObject.transform.localPosition = new Vector3 (0, localPos.y, localPos.z);
 		}
 	}
 }

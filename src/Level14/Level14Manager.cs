@@ -54,7 +54,7 @@ namespace Level14
 			changeString = changeString.Remove (currentIndex, 1);
 			changeString = changeString.Insert (currentIndex, inputNum.ToString ());
 			print (changeString);
-			changeText.text = changeString.ToString ();
+			changeText.text = changeString;
 			if (targetString [currentIndex].ToString () != inputNum.ToString ()) {
 				Fail ();
 			} else {

@@ -130,7 +130,7 @@ namespace Level5 {
             else { numChangeValue = 10 * numChangeValue + inputNum;}
 
             //更新转换后的字符文本
-            changeStringText.text = changeStringValue.ToString();
+            changeStringText.text = changeStringValue;
             calcCurrentValue();
         }
 

@@ -184,6 +184,3 @@ namespace UnityEngine.SceneManagement {
 		}
 	}
 }
-
-namespace UnityEngine.SocialPlatforms {
-}
