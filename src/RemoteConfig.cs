@@ -27,21 +27,18 @@ public class RemoteConfig : MonoBehaviour {
 
     private void androidData()
     {
-		string iNVersion = string.Empty;
-		string iNURL = string.Empty;
-		// sVersion is this build's own version; a remote value above it triggers the update
+		string versionKey = "InternationalAndroidVersion";
+		string urlKey = "InternationalAndroidUpdateURL";
+		// ownVersion is this build's own version; a remote value above it triggers the update
 		// prompt.
-		int sVersion = -1;     
-		iNVersion = "InternationalAndroidVersion";
-		iNURL = "InternationalAndroidUpdateURL";
-		sVersion = 1;//自身版本号
+		int ownVersion = GlobalGameConfigure.androidInternationalGameVersion;//自身版本号
 
 
-        int inVersion = RemoteSettings.GetInt(iNVersion, 0);
+        int remoteVersion = RemoteSettings.GetInt(versionKey, 0);
 		// The prompt shows at most once per local calendar day, keyed by the yyyyMMdd string.
-		if (inVersion > sVersion && !PlayerPrefs.GetString("last_update_pop_date",string.Empty).Equals(getDate())) {
+		if (remoteVersion > ownVersion && !PlayerPrefs.GetString("last_update_pop_date",string.Empty).Equals(getDate())) {
 			//有更新 
-			androidUpdateURL = RemoteSettings.GetString(iNURL,"http://zenreza.net");
+			androidUpdateURL = RemoteSettings.GetString(urlKey,"http://zenreza.net");
 			PlayerPrefs.SetString("last_update_pop_date",getDate());
 			GlobalGameUI.instance.globalGameUI.gameUpdateDialog.SetActive(true);
 		}
